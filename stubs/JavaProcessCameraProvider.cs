@@ -48,13 +48,14 @@ namespace AndroidX.Camera.Lifecycle {
 		List<object> GetAvailableCameraInfos () => cameras.Select (camera => (object) camera.CameraInfo).ToList ();
 
 		[Register ("hasCamera", "(Landroidx/camera/core/CameraSelector;)Z", "")]
-		bool HasCamera (CameraSelector selector) => cameras.Any (camera => camera.CameraInfo.LensFacing == selector.LensFacing);
+		bool HasCamera (CameraSelector selector) => CameraFor (selector) is not null;
+
+		DeviceCamera? CameraFor (CameraSelector selector) => cameras.FirstOrDefault (camera => camera.CameraInfo.LensFacing == selector.LensFacing);
 
 		[Register ("bindToLifecycle", "(Landroidx/lifecycle/LifecycleOwner;Landroidx/camera/core/CameraSelector;[Landroidx/camera/core/UseCase;)Landroidx/camera/core/Camera;", "")]
 		DeviceCamera BindToLifecycle (ILifecycleOwner owner, CameraSelector selector, UseCase[] useCases)
 		{
-			var camera = cameras.FirstOrDefault (camera => camera.CameraInfo.LensFacing == selector.LensFacing)
-				?? throw new IllegalArgumentException ("No available camera matches the selector");
+			var camera = CameraFor (selector) ?? throw new IllegalArgumentException ("No available camera matches the selector");
 			foreach (var useCase in useCases)
 				if (bound.TryGetValue (useCase, out var binding) && (binding.Owner != owner || binding.Camera != camera))
 					throw new IllegalStateException ("A use case is already bound to another lifecycle owner or camera");
