@@ -89,7 +89,7 @@ namespace AndroidX.Camera.Lifecycle {
 				// is an interface type. A null owner becomes IntPtr.Zero, which Java receives as
 				// null.
 				__args [0] = new JniArgumentValue (((global::Java.Lang.Object?) lifecycleOwner)?.Handle ?? IntPtr.Zero);
-				__args [1] = new JniArgumentValue (cameraSelector is null ? IntPtr.Zero : ((global::Java.Lang.Object)cameraSelector).Handle);
+				__args [1] = new JniArgumentValue (cameraSelector is null ? IntPtr.Zero : cameraSelector.Handle);
 				__args [2] = new JniArgumentValue (native_useCases);
 				var __rm = _members.InstanceMethods.InvokeAbstractObjectMethod (__id, this, __args);
 				// The returned Camera reference is wrapped as ICamera, and the wrapper takes
@@ -119,10 +119,10 @@ namespace AndroidX.Camera.Lifecycle {
 			try {
 				var __args = stackalloc JniArgumentValue [3];
 				__args [0] = new JniArgumentValue (((global::Java.Lang.Object?) lifecycleOwner)?.Handle ?? IntPtr.Zero);
-				__args [1] = new JniArgumentValue (cameraSelector is null ? IntPtr.Zero : ((global::Java.Lang.Object)cameraSelector).Handle);
+				__args [1] = new JniArgumentValue (cameraSelector is null ? IntPtr.Zero : cameraSelector.Handle);
 				// This overload passes one group handle instead of a Java array. Because of that,
 				// no array has to be created, copied back or freed.
-				__args [2] = new JniArgumentValue (useCaseGroup is null ? IntPtr.Zero : ((global::Java.Lang.Object)useCaseGroup).Handle);
+				__args [2] = new JniArgumentValue (useCaseGroup is null ? IntPtr.Zero : useCaseGroup.Handle);
 				var __rm = _members.InstanceMethods.InvokeAbstractObjectMethod (__id, this, __args);
 				return global::Java.Lang.Object.GetObject<AndroidX.Camera.Core.ICamera> (__rm.Handle, JniHandleOwnership.TransferLocalRef);
 			} finally {
@@ -139,7 +139,7 @@ namespace AndroidX.Camera.Lifecycle {
 			const string __id = "configureInstance.(Landroidx/camera/core/CameraXConfig;)V";
 			try {
 				var __args = stackalloc JniArgumentValue [1];
-				__args [0] = new JniArgumentValue (cameraXConfig is null ? IntPtr.Zero : ((global::Java.Lang.Object)cameraXConfig).Handle);
+				__args [0] = new JniArgumentValue (cameraXConfig is null ? IntPtr.Zero : cameraXConfig.Handle);
 				// Goes through StaticMethods with no instance, since the configuration applies to
 				// the class rather than to one provider.
 				_members.StaticMethods.InvokeVoidMethod (__id, __args);
@@ -155,7 +155,7 @@ namespace AndroidX.Camera.Lifecycle {
 			const string __id = "getInstance.(Landroid/content/Context;)Lcom/google/common/util/concurrent/ListenableFuture;";
 			try {
 				var __args = stackalloc JniArgumentValue [1];
-				__args [0] = new JniArgumentValue (((global::Java.Lang.Object?) context)?.Handle ?? IntPtr.Zero);
+				__args [0] = new JniArgumentValue (context?.Handle ?? IntPtr.Zero);
 				// Static call with the context as its only argument. The Java method returns a
 				// future, not the provider itself.
 				var __rm = _members.StaticMethods.InvokeObjectMethod (__id, __args);
@@ -174,7 +174,7 @@ namespace AndroidX.Camera.Lifecycle {
 			const string __id = "hasCamera.(Landroidx/camera/core/CameraSelector;)Z";
 			try {
 				var __args = stackalloc JniArgumentValue [1];
-				__args [0] = new JniArgumentValue (cameraSelector is null ? IntPtr.Zero : ((global::Java.Lang.Object)cameraSelector).Handle);
+				__args [0] = new JniArgumentValue (cameraSelector is null ? IntPtr.Zero : cameraSelector.Handle);
 				// The JNI boolean is returned as is. No peer is wrapped, so no reference needs
 				// releasing.
 				var __rm = _members.InstanceMethods.InvokeAbstractBooleanMethod (__id, this, __args);
@@ -192,7 +192,7 @@ namespace AndroidX.Camera.Lifecycle {
 			try {
 				var __args = stackalloc JniArgumentValue [1];
 				// A null use case is passed to Java as a null reference through IntPtr.Zero.
-				__args [0] = new JniArgumentValue (((global::Java.Lang.Object?) useCase)?.Handle ?? IntPtr.Zero);
+				__args [0] = new JniArgumentValue (useCase?.Handle ?? IntPtr.Zero);
 				var __rm = _members.InstanceMethods.InvokeAbstractBooleanMethod (__id, this, __args);
 				return __rm;
 			} finally {
