@@ -177,8 +177,7 @@ namespace AndroidX.Camera.Lifecycle {
 				__args [0] = new JniArgumentValue (cameraSelector is null ? IntPtr.Zero : cameraSelector.Handle);
 				// The JNI boolean is returned as is. No peer is wrapped, so no reference needs
 				// releasing.
-				var __rm = _members.InstanceMethods.InvokeAbstractBooleanMethod (__id, this, __args);
-				return __rm;
+				return _members.InstanceMethods.InvokeAbstractBooleanMethod (__id, this, __args);
 			} finally {
 				global::System.GC.KeepAlive (cameraSelector);
 			}
@@ -193,8 +192,7 @@ namespace AndroidX.Camera.Lifecycle {
 				var __args = stackalloc JniArgumentValue [1];
 				// A null use case is passed to Java as a null reference through IntPtr.Zero.
 				__args [0] = new JniArgumentValue (useCase?.Handle ?? IntPtr.Zero);
-				var __rm = _members.InstanceMethods.InvokeAbstractBooleanMethod (__id, this, __args);
-				return __rm;
+				return _members.InstanceMethods.InvokeAbstractBooleanMethod (__id, this, __args);
 			} finally {
 				global::System.GC.KeepAlive (useCase);
 			}
